@@ -4,7 +4,7 @@ namespace Panorama
 	using System.Diagnostics;
 	using System.IO;
 	using System.Linq;
-	using Annotations;
+	using JetBrains.Annotations;
 
 	using Glance.Panorama;
 

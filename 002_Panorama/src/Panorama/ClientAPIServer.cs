@@ -35,6 +35,17 @@ namespace Panorama
 			_serverThread.Join(2000);
 		}
 
+		/// <summary>
+		/// Hands a URL to the instance that serves the pipe.
+		/// </summary>
+		public static void Send(string url)
+		{
+			using var pipeStream = new NamedPipeClientStream(".", _pipeName, PipeDirection.Out);
+			pipeStream.Connect(5000);
+			using var sw = new StreamWriter(pipeStream);
+			sw.WriteLine(url);
+		}
+
 		private static void ServerThread(object data)
 		{
 

@@ -3,7 +3,7 @@ namespace Panorama
 	using System;
 	using System.Text.Json;
 
-	using Annotations;
+	using JetBrains.Annotations;
 
 	using Microsoft.Web.WebView2.Core;
 	using Microsoft.Web.WebView2.Wpf;
@@ -21,6 +21,17 @@ namespace Panorama
 		public double timestamp { get; set; }
 
 		public string url { get; set; }
+	}
+
+	public class Message
+	{
+		public string level { get; set; }
+
+		public string text { get; set; }
+
+		public string url { get; set; }
+
+		public int line { get; set; }
 	}
 
 	public class DevToolsRoot
