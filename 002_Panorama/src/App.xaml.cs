@@ -30,7 +30,7 @@ namespace Panorama
 					Shutdown();
 				}));
 
-			MainWindow = new MenuWindow();
+			MainWindow = new MenuWindow(cobrowseWindow);
 			MainWindow.Show();
 			if (url != null)
 			{
