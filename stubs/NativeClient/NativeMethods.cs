@@ -2,7 +2,9 @@
 // had here, so this managed replacement is compiled into the wrapper. It keeps the state behind each
 // native pointer it hands out and answers each call from the calls made before: the driver is
 // installed only between Install and Uninstall, a user is signed in between Authenticate and Logout,
-// there is one display, and a session is live until End. Calls on an ended session, an unknown
+// there is one display, and a session is live until End. Registering a masking callback, for a session
+// or the visitor, captures one frame: the callback gets a new window-to-region map, which is dropped
+// once it returns, while the regions filled through it stay. Calls on an ended session, an unknown
 // pointer or a disconnected presence visitor throw, as a failing native call does.
 using System;
 using System.Collections.Generic;
@@ -219,11 +221,29 @@ internal static unsafe partial class NativeMethods
     internal static void Session_SetMaskingCallback(_Glance.GlanceSession* session, Glance._MaskingInfo.MaskingCallbackDelegate callback, void* context)
     {
         State<SessionState>(session).MaskingCallback = callback;
+        CaptureFrame(callback, context);
     }
 
     internal static void Visitor_SetMaskingCallback(Glance._MaskingInfo.MaskingCallbackDelegate callback, void* context)
     {
         visitorMaskingCallback = callback;
+        CaptureFrame(callback, context);
+    }
+
+    /// <summary>
+    /// Captures one frame: hands the callback a new window-to-region map and drops the map once it
+    /// returns. The regions filled through it stay.
+    /// </summary>
+    private static void CaptureFrame(Glance._MaskingInfo.MaskingCallbackDelegate callback, void* context)
+    {
+        if (callback == null)
+            return;
+        std.HWND* map = New<std.HWND>(new Dictionary<nint, nint>());
+        try {
+            callback(map, context);
+        } finally {
+            Delete(map);
+        }
     }
 
     /// <summary>
