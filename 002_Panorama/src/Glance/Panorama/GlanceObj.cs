@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Web;
 using Panorama;
@@ -7,19 +6,10 @@ namespace Glance.Panorama
 {
   /// <summary>
   /// The program's side of the cobrowse window: it serves the UI resources built into the program,
-  /// and follows the cobrowse state and session time from the window's calls.
+  /// and traces the window's calls.
   /// </summary>
   public class GlanceObj
   {
-    private DateTime _connectedAt;
-
-    public string CobrowseState { get; private set; } = "ready";
-
-    /// <summary>
-    /// How long the last cobrowse session was connected, set when its window closes.
-    /// </summary>
-    public TimeSpan SessionTime { get; private set; }
-
     public static string JSBool(bool b)
     {
       return b ? "true" : "false";
@@ -36,11 +26,6 @@ namespace Glance.Panorama
     public void CobrowseEvent(string name, string json)
     {
       DevToolsMessages.WriteTraceLine("GlanceObj CobrowseEvent " + name + " " + json);
-      if (name == "connected")
-      {
-        CobrowseState = "connected";
-        _connectedAt = DateTime.Now;
-      }
     }
 
     public void CobrowseScreenshareEvent(string state)
@@ -51,8 +36,6 @@ namespace Glance.Panorama
     public void CobrowseClosing()
     {
       DevToolsMessages.WriteTraceLine("GlanceObj CobrowseClosing");
-      SessionTime = CobrowseState == "connected" ? DateTime.Now - _connectedAt : TimeSpan.Zero;
-      CobrowseState = "ready";
     }
 
     /// <summary>
