@@ -1,5 +1,8 @@
 using System.Collections.Concurrent;
+using System;
 using System.IO;
+using System.IO.Pipes;
+using System.Runtime.CompilerServices;
 using Glance.Panorama;
 using Panorama;
 using Xunit;
@@ -12,13 +15,19 @@ namespace Tests
         public void ClientApiServerHandsOnEachUriAndGoesOnAfterOneThatIsNot()
         {
             BlockingCollection<string> received = new BlockingCollection<string>();
-            new ClientAPIServer().Start(received.Add, e => received.Add("failed: " + e.Message));
+            ClientAPIServer server = new ClientAPIServer();
+            server.Start(received.Add, e => received.Add("failed: " + e.Message));
 
             ClientAPIServer.Send("not a uri");
             ClientAPIServer.Send("https://example.com/agent/PageFrame?ssnkey=1 2");
 
             Assert.True(received.TryTake(out string url, 10000));
             Assert.Equal("https://example.com/agent/PageFrame?ssnkey=1%202", url);
+
+            // Stop ends the wait for a connection: the pipe takes no more.
+            server.Stop();
+            using NamedPipeClientStream client = new NamedPipeClientStream(".", "GlanceClientApi_6", PipeDirection.Out);
+            Assert.Throws<TimeoutException>(() => client.Connect(200));
         }
 
         [Fact]
@@ -35,6 +44,10 @@ namespace Tests
             Assert.Equal("\"it\\u0027s \\\"on\\\"\\n\"", GlanceObj.JSString("it's \"on\"\n"));
             Assert.Equal("true", GlanceObj.JSBool(true));
             Assert.Equal("false", GlanceObj.JSBool(false));
+
+            // The browser's own encoder, which takes no browser to run.
+            BrowserWindow browser = (BrowserWindow)RuntimeHelpers.GetUninitializedObject(typeof(BrowserWindow));
+            Assert.Equal("'C:\\\\a\\'b\\\"\\r\\n'", browser.JavaScriptStringEncode("C:\\a'b\"\r\n"));
         }
 
         [Fact]

@@ -119,6 +119,7 @@ namespace Panorama
 		public string Navigate(string source)
 		{
 			var src = new Uri(source);
+			_source = src.ToString();
 			WebView.Dispatcher.Invoke(() => WebView.Source = src);
 
 			return src.ToString();
@@ -230,7 +231,7 @@ namespace Panorama
 
 		public string JavaScriptStringEncode(string s)
 		{
-			return $"'{s.Replace("\"", "\\\"").Replace("'", "\\'")}'";
+			return $"'{s.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n")}'";
 		}
 
 		public string GetVersion()

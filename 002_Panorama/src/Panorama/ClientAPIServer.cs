@@ -51,7 +51,8 @@ namespace Panorama
 
 			try
 			{
-				using (var pipeStream = new NamedPipeServerStream(_pipeName, PipeDirection.In))
+				// An asynchronous pipe waits for a connection in managed code, which Stop's Interrupt breaks.
+				using (var pipeStream = new NamedPipeServerStream(_pipeName, PipeDirection.In, 1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous))
 				{
 					_ = Thread.CurrentThread.ManagedThreadId;
 
@@ -98,6 +99,11 @@ namespace Panorama
 				{
 					_serviceFailure(ex);
 				}
+			}
+			catch (ThreadInterruptedException)
+			{
+				// Stop interrupted the wait for a connection
+				Console.WriteLine("GlanceClientAPI: thread interrupted");
 			}
 		}
 	}

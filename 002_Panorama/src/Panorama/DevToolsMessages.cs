@@ -56,6 +56,7 @@ namespace Panorama
 			await view.CoreWebView2.CallDevToolsProtocolMethodAsync("Console.enable", "{}");
 
 			view.CoreWebView2.GetDevToolsProtocolEventReceiver("Runtime.consoleAPICalled").DevToolsProtocolEventReceived += ConsoleMessage;
+			await view.CoreWebView2.CallDevToolsProtocolMethodAsync("Runtime.enable", "{}");
 		}
 
 		public static void ConsoleMessage(object sender, CoreWebView2DevToolsProtocolEventReceivedEventArgs e)

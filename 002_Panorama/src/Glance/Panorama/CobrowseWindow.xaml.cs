@@ -111,7 +111,8 @@ namespace Glance.Panorama
     //
     private void CobrowseFrameStarting(Object sender, CoreWebView2NavigationStartingEventArgs e)
     {
-      _frameNavigationUrls.Add(e.NavigationId, e.Uri);
+      // A redirect starts the same navigation id again, so its URL replaces the stored one.
+      _frameNavigationUrls[e.NavigationId] = e.Uri;
       var navigationLog = "cobrowse FrameNavigationStarted  : " + e.NavigationId + " " + e.Uri;
       if (!e.Uri.Equals("about:blank"))
       {
@@ -162,7 +163,7 @@ namespace Glance.Panorama
           {
             var url = _frameNavigationUrls[frameId];
 
-            var navigationLog = "cobrowse FrameNavigationCompleted: " + navigationId + " " + url;
+            var navigationLog = "cobrowse FrameNavigationCompleted: " + frameId + " " + url;
             if (!url.Equals("about:blank"))
             {
               DevToolsMessages.WriteTraceLine(navigationLog);
@@ -485,7 +486,7 @@ namespace Glance.Panorama
         string script = ("try { " +
             " if (typeof(GLANCE) != 'undefined' && GLANCE.Cobrowse) " +
             "     GLANCE.Cobrowse.Agent.sendSessionMessage('agentInfo', " + info + ");")
-          + "} catch (e) { console.error('Error sending agent info: ', info, JSON.stringify(e)); }";
+          + "} catch (e) { console.error('Error sending agent info: ', " + info + ", JSON.stringify(e)); }";
         ExecuteScriptNoAsync(script);
         return true;
       }
