@@ -700,14 +700,13 @@ namespace Glance
         {
             if (onMaskRegion == null && maskedElements == null)
             {
-                // Dropping the delegate is only safe because native code is told below to stop
-                // calling it; doing this in reverse order could leave native code holding a
-                // collected delegate.
-                maskingCallbackDelegate = null;
+                // Native code is told to stop calling the delegate before it is dropped; the
+                // reverse order could leave native code holding a collected delegate.
                 if (sessioni != null)
                     NativeMethods.Session_SetMaskingCallback(sessioni, null, null);
                 else
                     NativeMethods.Visitor_SetMaskingCallback(null, null);
+                maskingCallbackDelegate = null;
             }
         }
     }
