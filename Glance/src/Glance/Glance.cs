@@ -92,13 +92,13 @@ namespace Glance
             }
         }
 
-        protected bool raise_OnEvent(Event value0)
+        protected bool raise_OnEvent(Event evt)
         {
             // Copy to a local first so a handler removed on another thread between the null check
             // and the call cannot cause a NullReferenceException.
             delOnGlanceEvent handler = onEvent;
             if (handler != null)
-                return handler(value0);
+                return handler(evt);
             return false;
         }
 
@@ -519,11 +519,11 @@ namespace Glance
             }
         }
 
-        protected static bool raise_OnEvent(Event value0)
+        protected static bool raise_OnEvent(Event evt)
         {
             OnGlanceEvent onEvent = _onGlanceEvent;
             if (onEvent != null)
-                return onEvent(value0);
+                return onEvent(evt);
             return false;
         }
 

@@ -54,8 +54,6 @@ namespace Panorama
 				// An asynchronous pipe waits for a connection in managed code, which Stop's Interrupt breaks.
 				using (var pipeStream = new NamedPipeServerStream(_pipeName, PipeDirection.In, 1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous))
 				{
-					_ = Thread.CurrentThread.ManagedThreadId;
-
 					_run = true;
 					StreamReader sr = new(pipeStream);
 
