@@ -29,7 +29,6 @@ internal static unsafe partial class NativeMethods
         public _Glance.EventCallback OnEvent;
         public string Kind;
         public bool Live = true;
-        public Glance._MaskingInfo.MaskingCallbackDelegate MaskingCallback;
     }
 
     private sealed class EventState
@@ -43,8 +42,7 @@ internal static unsafe partial class NativeMethods
     private static readonly Dictionary<nint, object> objects = new Dictionary<nint, object>();
     private static readonly Dictionary<nint, List<int[]>> regions = new Dictionary<nint, List<int[]>>();
     private static int driverStatus;
-    private static bool visitorPaused, visitorRemoteControl, presenceConnected;
-    private static Glance._MaskingInfo.MaskingCallbackDelegate visitorMaskingCallback;
+    private static bool presenceConnected;
 
     private static T* New<T>(object state) where T : unmanaged
     {
@@ -195,8 +193,8 @@ internal static unsafe partial class NativeMethods
     }
 
     // Visitor
-    internal static void Visitor_Pause(bool pause) => visitorPaused = pause;
-    internal static void Visitor_EnableRC(bool enable) => visitorRemoteControl = enable;
+    internal static void Visitor_Pause(bool pause) { }
+    internal static void Visitor_EnableRC(bool enable) { }
     internal static int Visitor_GetDisplayCount() => Session_GetDisplayCount();
     internal static int Visitor_GetMainMonitor() => Session_GetMainMonitor();
     internal static void Visitor_IdentifyMonitors() => Session_IdentifyMonitors();
@@ -220,13 +218,12 @@ internal static unsafe partial class NativeMethods
     // Masking
     internal static void Session_SetMaskingCallback(_Glance.GlanceSession* session, Glance._MaskingInfo.MaskingCallbackDelegate callback, void* context)
     {
-        State<SessionState>(session).MaskingCallback = callback;
+        State<SessionState>(session);
         CaptureFrame(callback, context);
     }
 
     internal static void Visitor_SetMaskingCallback(Glance._MaskingInfo.MaskingCallbackDelegate callback, void* context)
     {
-        visitorMaskingCallback = callback;
         CaptureFrame(callback, context);
     }
 
